@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public enum AN_SoomlaEventType {
+	/// <summary>
+	/// Values start at 1, so the default value 0 matches no member.
+	/// </summary>
+	SOOMLA_EVENT_STARTED = 1,
+	SOOMLA_EVENT_FINISHED = 2,
+	SOOMLA_EVENT_CNACELED = 3,
+	SOOMLA_EVENT_FAILED = 4
+}

@@ -1,0 +1,23 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Advertisements;
+public class SimpleAds : MonoBehaviour
+{
+
+    // Use this for initialization
+    void Start()
+    {
+        Advertisement.Initialize("YOUR_UNITY_ADS_GAME_ID", true);
+        StartCoroutine(ShowAdWhenReady());
+    }
+    /// <summary>
+    /// Polls every frame until an ad is ready, then shows it once.
+    /// </summary>
+    IEnumerator ShowAdWhenReady()
+    {
+        while (!Advertisement.IsReady())
+            yield return null;
+        Advertisement.Show();
+    }
+}
