@@ -120,6 +120,8 @@ public class Control : MonoBehaviour {
         // The sell value of the current level is credited before the tower goes back to the pool.
         gameManager.Gold += tower_gun [index].GetComponent<TowerData> ().CurrentLevel.sell;
         tower_gun[index].gameObject.Recycle();
+        // A recycled tower is only inactive, so the spot is emptied here for canPlaceTower.
+        tower_gun[index] = null;
         // The button falls back to the build price of the chosen prefab, because the spot is now
         // empty.
         btn_Uplevel.GetComponentInChildren<Text> ().text = prefab_Tower[countTower].GetComponent<TowerData> ().levels[0].cost.ToString()+"$";
