@@ -19,13 +19,15 @@ public static class Game
         if (!Host.HasQuit) Application.Quit();
     }
 
-    /// <summary>Loads the map (scene 0) and runs its first frame.</summary>
+    /// <summary>Loads the map (scene 0) and runs its first frames.</summary>
     public static void Start()
     {
         if (!registered) Scenes.Register();
         registered = true;
         Host.HasQuit = false;
         SceneManager.LoadScene(0);
+        // The load happens at the end of the first frame; the second runs the scripts' Start.
+        Host.Frame();
         Host.Frame();
     }
 
