@@ -53,6 +53,7 @@ public class AdManager : MonoBehaviour
             if (Advertisement.IsReady(zone))
             {
                 Advertisement.Show(zone, options);
+                StartCoroutine(WaitForAd());
             }
         }
     }

@@ -109,5 +109,6 @@ public class Victory : MonoBehaviour
     public void ShowWinAnimaton()
     {
         WinAnimator.SetTrigger("Running");
+        StartCoroutine(FIRERUNNING());
     }
 }
