@@ -57,7 +57,8 @@ public static class Game
                 Host.Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
                 break;
             case "show":
-                Console.Write(Host.Show(words.Length > 1 ? string.Join(" ", words, 1, words.Length - 1) : null));
+                string under = words.Length > 1 ? string.Join(" ", words, 1, words.Length - 1) : null;
+                if (under == null || Named(under, 1) != null) Console.Write(Host.Show(under));
                 break;
             case "quit":
                 Application.Quit();
