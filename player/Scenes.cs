@@ -293,7 +293,7 @@ public static class Scenes
         ground.AddComponent<BoxCollider2D>().size = new Vector2(30, 20);
         ground.AddComponent<DelPrefab>();
 
-        GameObject controlPanel = Make("ControlPanel");
+        GameObject controlPanel = Make("ControlPanel", active: false);
         Control control = Make("Control").AddComponent<Control>();
         Control_PlayGame play = control.gameObject.AddComponent<Control_PlayGame>();
         control.panel_control = controlPanel;
@@ -495,7 +495,8 @@ public static class Scenes
                 visualization = visualization,
                 bullet = bullet,
                 fireRate = 1f - 0.2f * i,
-                SlowSpeed = 0.5f + 0.25f * i,
+                // Below the Tank's speed of 1 at every level, so a slowed enemy still walks.
+                SlowSpeed = 0.5f + 0.15f * i,
                 levelCurrent = i + 1,
             });
         }

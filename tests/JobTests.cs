@@ -111,7 +111,9 @@ public class JobTests : GameTest
     public void TowerPanelOpensAndCloses()
     {
         Level();
-        Run("drag PlayGun1 Slot1", "tap Spot1");
+        Run("drag PlayGun1 Slot1");
+        Assert.False(Active("ControlPanel"));
+        Run("tap Spot1");
         Assert.Equal("300$", Label("Cost"));
         Assert.Equal("100$", Label("Value"));
         Assert.Equal(2.5f, Obj("Range marker(Clone)").transform.localScale.x);
