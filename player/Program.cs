@@ -5,7 +5,7 @@ using System.Globalization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-/// <summary>Starts the game and runs the typed commands of shared/DESIGN.md.</summary>
+/// <summary>Starts the game and runs the typed commands that README.md lists.</summary>
 public static class Game
 {
     static bool registered;

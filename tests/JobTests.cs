@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>One test for each job of shared/DESIGN.md, through the player's scenes and commands.</summary>
+/// <summary>One test for each of the game's jobs, through the player's scenes and commands.</summary>
 public class JobTests : GameTest
 {
     [Fact]
