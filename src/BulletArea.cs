@@ -35,9 +35,8 @@ public class BulletArea : MonoBehaviour
     {
         float distCovered = (Time.time - startTime);
         gameObject.transform.position = Vector3.Lerp(startPosition, targetPosition, distCovered * speed / distance);
-        // Vector3.Equals is an exact comparison. It holds once t reaches 1 and Lerp returns
-        // targetPosition itself.
-        if (gameObject.transform.position.Equals(targetPosition))
+        // == allows for rounding, since at t = 1 Lerp can land a little off targetPosition.
+        if (gameObject.transform.position == targetPosition)
         {
             // If the aimed target is gone on arrival, no splash damage is dealt, but the shell is
             // still returned to the pool.

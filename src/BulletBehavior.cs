@@ -34,9 +34,8 @@ public class BulletBehavior : MonoBehaviour
         float distCovered = (Time.time - startTime);
         // Lerp clamps t at 1; for example, 4 units at speed 10 arrives after 0.4 s.
         gameObject.transform.position = Vector3.Lerp(startPosition, targetPosition, distCovered * speed / distance);
-        // Vector3.Equals is an exact comparison. It holds once t reaches 1 and Lerp returns
-        // targetPosition itself.
-        if (gameObject.transform.position.Equals(targetPosition)&&hit==0)
+        // == allows for rounding, since at t = 1 Lerp can land a little off targetPosition.
+        if (gameObject.transform.position == targetPosition&&hit==0)
         {
             // The target can be gone by arrival. The impact effect still spawns and the bullet is
             // still returned to the pool.

@@ -90,8 +90,9 @@ public class Control : MonoBehaviour {
         }
         tower[index].GetComponent<PlaceTower>().remove ();
 
-        // Runs after either branch, so it expects a tower to be standing at index by now.
-        btn_Sell.GetComponentInChildren<Text>().text = tower_gun [index].GetComponent<TowerData>().CurrentLevel.sell.ToString()+"$";
+        // On an empty spot without gold for a tower neither branch runs, so there is no sell value.
+        if (tower_gun [index] != null)
+            btn_Sell.GetComponentInChildren<Text>().text = tower_gun [index].GetComponent<TowerData>().CurrentLevel.sell.ToString()+"$";
     }
 
     public  bool canUpgradeTower()

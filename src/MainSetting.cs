@@ -238,6 +238,9 @@ public class MainSetting : MonoBehaviour
     void OnclickBack()
     {
         SoundManager.instance.ButtonOnclick();
+        // A slide still running is finished first, so its re-pause comes before the resume below.
+        panel_Button.GetComponent<RectTransform>().DOKill(true);
+        border_Left.GetComponent<RectTransform>().DOKill(true);
         // Resume time before leaving so the parent menu is not left frozen.
         if (gameManager.scenesValue != 0)
         {
@@ -252,6 +255,8 @@ public class MainSetting : MonoBehaviour
     void OnclickReset()
     {
         SoundManager.instance.ButtonOnclick();
+        panel_Button.GetComponent<RectTransform>().DOKill(true);
+        border_Left.GetComponent<RectTransform>().DOKill(true);
         if (gameManager.scenesValue != 0)
         {
             Time.timeScale = 1;

@@ -46,6 +46,8 @@ public class Menu_Ingame : MonoBehaviour
     {
         FindObjectOfType<AndroidAdMobBanner>().Baner_Destroy();
         SoundManager.instance.ButtonOnclick();
+        // A slide-in still running would pause time when it completes, so it is stopped first.
+        panel_Dialog.GetComponent<RectTransform>().DOKill();
         // Zero-length move parks the dialog off screen so the next OnEnable slides it in from
         // posOut.
         panel_Dialog.GetComponent<RectTransform>().DOAnchorPos(posOut, 0);
@@ -63,6 +65,7 @@ public class Menu_Ingame : MonoBehaviour
         FindObjectOfType<AndroidAdMobBanner>().Baner_Destroy();
         SoundManager.instance.ButtonOnclick();
         Time.timeScale = 1;
+        panel_Dialog.GetComponent<RectTransform>().DOKill();
         panel_Dialog.GetComponent<RectTransform>().DOAnchorPos(posOut, 0);
         panel_menu.SetActive(false);
         panel_Setting.SetActive(true);

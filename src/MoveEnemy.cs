@@ -38,7 +38,7 @@ public class MoveEnemy : MonoBehaviour
         Vector3 end = waypoints[currentWaypoint + 1].transform.position;
         float length = Vector3.Distance(transform.position, end);
         transform.position = length > 0 ? Vector3.Lerp(transform.position, end, speed * Time.deltaTime / length) : end;
-        if (transform.position.Equals(end))
+        if (transform.position == end)
         {
             if (currentWaypoint < waypoints.Length - 2)
             {

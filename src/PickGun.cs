@@ -89,6 +89,11 @@ public class PickGun : MonoBehaviour
         {
             gun_War[j].SetActive(false);
         }
+        // Glows of picks that were never played go too; the saved weapons light theirs below.
+        for (int j = 0; j < growLight.Length; j++)
+        {
+            growLight[j].SetActive(false);
+        }
         for (int i = 0; i < 5; i++)
         {
             // Expects NumberGun to have at least five characters; a shorter or missing string

@@ -154,6 +154,10 @@ public class JobTests : GameTest
         Assert.Equal(500, Manager.Gold);
         Assert.Null(Obj("Tower1(Clone)"));
         Assert.Equal(0, Obj("Slot1").transform.childCount);
+        Manager.Gold = 100;
+        Run("tap Upgrade");
+        Assert.Null(Obj("Tower1(Clone)"));
+        Manager.Gold = 500;
         Run("drag PlayGun1 Slot1");
         Assert.NotNull(Obj("Tower1(Clone)"));
         Assert.Equal(300, Manager.Gold);
@@ -164,6 +168,8 @@ public class JobTests : GameTest
     {
         Level(1, quiet: false);
         Run("wait 2.1");
+        // The rest are held back: the OtoBoom, sent 4 s later and faster, ends its walk with the robot.
+        Manager.spawnInterval = 1e6f;
         GameObject robot = Obj("Robot(Clone)");
         Assert.Equal(Obj("Waypoint0").transform.position.y, robot.transform.position.y);
         Run("wait 1");
@@ -178,7 +184,7 @@ public class JobTests : GameTest
     {
         Level();
         Run("drag PlayGun1 Slot1");
-        GameObject robot = Enemy(0, -6, 0.5f);
+        GameObject robot = Enemy(0, -6, 0.3f);
         Run("wait 1.3");
         Assert.Equal(70, Health(robot));
         Assert.True(robot.GetComponent<MoveEnemy>().timeUnhideHealth > 0);
@@ -249,6 +255,8 @@ public class JobTests : GameTest
         Run("tap Resume");
         Assert.Equal(1, Time.timeScale);
         Assert.False(Active("PanelMenu"));
+        Run("tap Menu", "tap Resume", "wait 0.4");
+        Assert.Equal(1, Time.timeScale);
         Run("tap Menu", "wait 0.4", "tap MenuSetting");
         Assert.True(Active("PanelSetting"));
         Run("tap SettingBack", "tap Menu", "wait 0.4", "tap Replay");

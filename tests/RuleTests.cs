@@ -75,7 +75,7 @@ public class RuleTests : GameTest
     {
         Level();
         Run("drag PlayGun2 Slot3");
-        GameObject target = Enemy(1, -1.5f, 0), near = Enemy(1, -1.5f, 0.9f), passed = Enemy(1, -1.5f, 2.4f);
+        GameObject target = Enemy(1, -1.5f, 0.3f), near = Enemy(1, -1.5f, 0.9f), passed = Enemy(1, -1.5f, 2.4f);
         Until(() => Obj("Shell2(Clone)") != null);
         Assert.Equal(200, Health(target));
         Until(() => Obj("Shell2(Clone)") == null);

@@ -30,12 +30,17 @@ namespace UnityEngine
             return (float)Math.Sqrt(d.x * d.x + d.y * d.y + d.z * d.z);
         }
 
-        /// <summary>t is clamped to 0..1; at 1 the result is b exactly, at 0 a exactly.</summary>
+        /// <summary>a + (b - a) * t with t clamped to 0..1, so at t = 1 rounding can leave the result
+        /// a little off b.</summary>
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
         {
             t = t > 1 ? 1 : (t > 0 ? t : 0);
-            return new Vector3(a.x * (1 - t) + b.x * t, a.y * (1 - t) + b.y * t, a.z * (1 - t) + b.z * t);
+            return a + (b - a) * t;
         }
+
+        /// <summary>True when a and b are less than 1e-5 apart, so rounding does not keep them unequal.</summary>
+        public static bool operator ==(Vector3 a, Vector3 b) => Distance(a, b) < 1e-5f;
+        public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
 
         /// <summary>An exact comparison.</summary>
         public bool Equals(Vector3 other) => x == other.x && y == other.y && z == other.z;
