@@ -34,20 +34,17 @@ namespace DG.Tweening
             return tween;
         }
 
-        internal static int Kill(Component target, bool complete)
+        internal static void Kill(Component target, bool complete)
         {
-            int killed = 0;
             foreach (Tween tween in running.ToArray())
             {
                 if (tween.target != target) continue;
                 running.Remove(tween);
-                killed++;
                 // Completing sets the end value and runs OnComplete, as a finished tween does.
                 if (!complete) continue;
                 tween.set(tween.end);
                 tween.onComplete?.Invoke();
             }
-            return killed;
         }
 
         static void UpdateAll()
@@ -81,8 +78,8 @@ namespace DG.Tweening
         public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration, bool snapping = false)
             => Tween.Run(new Tweener { target = target, get = () => target.anchoredPosition, set = v => target.anchoredPosition = v, end = endValue, duration = duration });
 
-        /// <summary>Stops the target's tweens and returns how many; complete first finishes each one.</summary>
-        public static int DOKill(this Component target, bool complete = false) => Tween.Kill(target, complete);
+        /// <summary>Stops the target's tweens; complete first finishes each one.</summary>
+        public static void DOKill(this Component target, bool complete = false) => Tween.Kill(target, complete);
     }
 
     public static class TweenSettingsExtensions
