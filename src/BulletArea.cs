@@ -26,8 +26,7 @@ public class BulletArea : MonoBehaviour
         // The distance is fixed at launch. Lerp clamps t at 1, so the shell lands after distance /
         // speed seconds; for example, 5 units at speed 10 takes 0.5 s.
         distance = Vector3.Distance(startPosition, targetPosition);
-        GameObject gameManegerObject = GameObject.Find("GameManager");
-        gameManager = gameManegerObject.GetComponent<GameManagerBehavior>();
+        gameManager = GameObject.Find("GameManager").GetComponent<GameManagerBehavior>();
 
     }
 

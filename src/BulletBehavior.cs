@@ -23,8 +23,7 @@ public class BulletBehavior : MonoBehaviour
     {
         startTime = Time.time;
         distance = Vector3.Distance(startPosition, targetPosition);
-        GameObject gameManegerObject = GameObject.Find("GameManager");
-        gameManager = gameManegerObject.GetComponent<GameManagerBehavior>();
+        gameManager = GameObject.Find("GameManager").GetComponent<GameManagerBehavior>();
         // hit guards the arrival block, so damage and the impact effect happen once per flight.
         hit = 0;
     }
