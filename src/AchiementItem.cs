@@ -38,12 +38,12 @@ public class AchiementItem : MonoBehaviour {
         Money = money;
         Id = id;
         text_Name.text = infor1;
-        int temp=PlayerPrefs.GetInt(key);
-        if(temp < progress)
+        int current=PlayerPrefs.GetInt(key);
+        if(current < progress)
         {
             btn_Money.gameObject.SetActive(false);
             DoneAchi.SetActive(false);
-			text_infor.text = infor1 + " <color=yellow>" + temp + "/" + progress + "</color> " + infor2;
+			text_infor.text = infor1 + " <color=yellow>" + current + "/" + progress + "</color> " + infor2;
         }
         else 
         {

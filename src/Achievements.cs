@@ -75,8 +75,8 @@ public class Achievements : MonoBehaviour
 			// AchiementItem.
 			if(PlayerPrefs.GetInt("Achi" + i) == 0)
 			{
-				int temp1 = PlayerPrefs.GetInt(achi[i].key);
-		        if (temp1 < achi[i].totalProgress)
+				int current = PlayerPrefs.GetInt(achi[i].key);
+		        if (current < achi[i].totalProgress)
 		        {
 		            continue;
 		        }
@@ -87,8 +87,8 @@ public class Achievements : MonoBehaviour
 		{
 			if(PlayerPrefs.GetInt("Achi" + i) == 0)
 			{
-				int temp1 = PlayerPrefs.GetInt(achi[i].key);
-		        if (temp1 < achi[i].totalProgress)
+				int current = PlayerPrefs.GetInt(achi[i].key);
+		        if (current < achi[i].totalProgress)
 		        {
 		            Instantiate_itemAchi(i);
 		        }
@@ -104,12 +104,12 @@ public class Achievements : MonoBehaviour
     }
     public void Instantiate_itemAchi(int i)
     {
-        GameObject gm = ObjectPoolExtensions.Spawn(AchievementItem);
-        AchiementItem ad = gm.GetComponent<AchiementItem>();
-        ad.SetValueAchi(i, achi[i].infor1, achi[i].infor2, achi[i].key, achi[i].totalProgress, achi[i].money);
-        gm.transform.SetParent(panel_AchiScroll.transform);
+        GameObject row = ObjectPoolExtensions.Spawn(AchievementItem);
+        AchiementItem item = row.GetComponent<AchiementItem>();
+        item.SetValueAchi(i, achi[i].infor1, achi[i].infor2, achi[i].key, achi[i].totalProgress, achi[i].money);
+        row.transform.SetParent(panel_AchiScroll.transform);
         // SetParent keeps the world scale by default, so the prefab's local scale is put back
         // afterwards.
-        gm.transform.localScale = AchievementItem.transform.localScale;
+        row.transform.localScale = AchievementItem.transform.localScale;
     }
 }

@@ -40,20 +40,20 @@ public class Control_PlayGame : MonoBehaviour {
        // empty slot, and n enables Gun_play[n - 1]; for example "13a00" enables entries 0, 2 and
        // 9. Any other character makes int.Parse throw.
        string number = PlayerPrefs.GetString("NumberGun");
-        int so;
+        int gunNumber;
         for(int i = 0 ; i <5;i++)
         {
             if (number[i].Equals('a'))
             {
-                so = 10;
+                gunNumber = 10;
             }
             else
             {
-                so = int.Parse(number[i] + string.Empty);
+                gunNumber = int.Parse(number[i] + string.Empty);
             }
-            if(so!=0)
+            if(gunNumber!=0)
             {
-                Gun_play[so - 1].SetActive(true);
+                Gun_play[gunNumber - 1].SetActive(true);
             }
         }
     }

@@ -162,8 +162,8 @@ public class PickGun : MonoBehaviour
     {
         SoundManager.instance.ButtonOnclick();
         // With no empty slot a pick only shows the warning.
-        int i = Count0();
-        if (i == 0)
+        int emptySlots = Count0();
+        if (emptySlots == 0)
         {
             panel_Warning.SetActive(true);
         }
@@ -172,11 +172,11 @@ public class PickGun : MonoBehaviour
             bool check = true;
             for (int j = 0; j < 5; j++)
             {
-                // A weapon already in a slot is not added twice; i is raised so the marker count
-                // below stays the same.
+                // A weapon already in a slot is not added twice; emptySlots is raised so the marker
+                // count below stays the same.
                 if (gun_Number[j] == index + 1)
                 {
-                    i++;
+                    emptySlots++;
                     check = false;
                     panel_Warning.SetActive(true);
                     break;
@@ -201,9 +201,9 @@ public class PickGun : MonoBehaviour
                 gun_War[j].SetActive(false);
             }
             int count0 = 10;
-            // After a fill there are i-1 empty slots left, so that many markers are shown again
-            // from index 10.
-            for (int j = 0; j < i - 1; j++)
+            // After a fill there are emptySlots-1 empty slots left, so that many markers are shown
+            // again from index 10.
+            for (int j = 0; j < emptySlots - 1; j++)
             {
                 gun_War[count0].SetActive(true);
                 count0++;
@@ -215,15 +215,15 @@ public class PickGun : MonoBehaviour
     /// </summary>
     public int Count0()
     {
-        int i = 0;
+        int count = 0;
         for (int j = 0; j < 5; j++)
         {
             if (gun_Number[j] == 0)
             {
-                i++;
+                count++;
             }
         }
-        return i;
+        return count;
     }
     /// <summary>
     /// Removes weapon index+1 from its slot, if it is there, and rebuilds the empty-slot markers.
@@ -256,16 +256,16 @@ public class PickGun : MonoBehaviour
     {
         // The price comes from the button label with its last character ("$") cut off; "250$"
         // costs 250. A label that is not a number then throws.
-        string s = btn_Buy[index].GetComponentInChildren<Text>().text;
-        s = s.Remove(s.Length - 1);
-        int i = int.Parse(s);
-        if (i <= PlayerPrefs.GetInt("Money"))
+        string label = btn_Buy[index].GetComponentInChildren<Text>().text;
+        label = label.Remove(label.Length - 1);
+        int price = int.Parse(label);
+        if (price <= PlayerPrefs.GetInt("Money"))
         {
             btn_Buy[index].gameObject.SetActive(false);
             // btn_Buy[k] buys weapon k+1, shown by gun_Main[k+1], and records that digit in
             // Bought.
             gun_Main[index + 1].gameObject.SetActive(true);
-            PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") - i);
+            PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") - price);
             money.text = PlayerPrefs.GetInt("Money") + "$";
             PlayerPrefs.SetString("Bought", PlayerPrefs.GetString("Bought") + (index + 1).ToString());
             SoundManager.instance.PlaySingle(PickGoldSound);

@@ -18,7 +18,7 @@ public class PlaceTower : MonoBehaviour {
     public GameObject prefab_ChooseGun;
     public GameObject prefab_Tower;
     public int index;
-    Vector2 posIn = new Vector2(0, 0);
+    Vector2 posOut = new Vector2(0, 0);
     // Use this for initialization
     void Start () {
 	}
@@ -63,7 +63,7 @@ public class PlaceTower : MonoBehaviour {
         }else{
             Control.instance.RemovePre_Choose ();
             // The panel is moved instantly, because a zero-duration tween applies no ease.
-            panel_control.GetComponent<RectTransform> ().DOAnchorPos (posIn, 0).SetEase(Ease.OutBack);
+            panel_control.GetComponent<RectTransform> ().DOAnchorPos (posOut, 0).SetEase(Ease.OutBack);
             Control.instance.delPrefabUpSell = false;
         }
     }

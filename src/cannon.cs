@@ -64,9 +64,9 @@ public class cannon : MonoBehaviour
             float dis = Vector2.Distance(enemy.transform.position, transform.position);
             if (dis < range)
             {
-                Transform healthbar = enemy.transform.FindChild("HealthBar");
-                HealthBar _healthbar = healthbar.gameObject.GetComponent<HealthBar>();
-                _healthbar.currentHealth -= damage;//damage
+                Transform healthBarTransform = enemy.transform.FindChild("HealthBar");
+                HealthBar healthBar = healthBarTransform.gameObject.GetComponent<HealthBar>();
+                healthBar.currentHealth -= damage;//damage
             }
         }
     }
