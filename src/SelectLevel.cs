@@ -114,7 +114,7 @@ public class SelectLevel : MonoBehaviour {
         SoundManager.instance.ButtonOnclick();
         // The panel slides down and then back in. The chosen level is saved at once, before either
         // tween finishes.
-        panelStart.GetComponent<RectTransform>().DOAnchorPos(posOut, 0.4f).SetEase(Ease.OutBack).OnComplete(() =>
+        panelStart.GetComponent<RectTransform>().DOAnchorPos(posOut, duration).SetEase(Ease.OutBack).OnComplete(() =>
         {
             panelStart.GetComponent<RectTransform>().DOAnchorPos(posIn, duration).SetEase(Ease.OutBack);
         });

@@ -51,7 +51,7 @@ public class StartGame : MonoBehaviour
         source.PlayOneShot(source.clip);
 
         // The map panel is shown only after the start panel has moved 350 units up and out.
-        panelStart.GetComponent<RectTransform>().DOAnchorPos(posOut, 1f, false).SetEase(Ease.OutBack).OnComplete(()=> {
+        panelStart.GetComponent<RectTransform>().DOAnchorPos(posOut, duration, false).SetEase(Ease.OutBack).OnComplete(()=> {
             panelMap.SetActive(true);
         });
         
